@@ -24,6 +24,11 @@ public class GameAds : MonoBehaviour
     public static bool videoAdCompleted = false;
     public static bool videoError;
 
+    static GameAds()
+    {
+        Admob.Instance().rewardedVideoEventHandler += AdManager_rewardedVideoEventHandlerr;
+    }
+
     /// <summary>
     /// Sets videoAdCompleted only on the AdMob reward event; other events are just logged.
     /// </summary>

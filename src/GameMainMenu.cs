@@ -69,10 +69,11 @@ public class GameMainMenu : MonoBehaviour
         // in and an ad is shown.
         if(SceneIndex.previous == 5 || SceneIndex.previous == 4)
         {
-            // backgroundMusic is used here without the null check Awake makes, so the music object
-            // has to exist when arriving from scene 4 or 5.
-            backgroundMusic.clip = mainMenuClip;
-            backgroundMusic.Play();
+            if (backgroundMusic)
+            {
+                backgroundMusic.clip = mainMenuClip;
+                backgroundMusic.Play();
+            }
             StartCoroutine(ShowAd(1f));
         }
 

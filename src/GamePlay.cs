@@ -244,9 +244,7 @@ public class GamePlay : MonoBehaviour {
 
   public void PauseButton () {
     gamePaused = true;
-    // The pause panel is opened directly, not through ChangeScreen, so timeScale is not set to 0
-    // here.
-    PauseScreen.SetActive (true);
+    ChangeScreen (Screens.Pause);
     AdsScript.RemoveTopLeftBanner();
     AdsScript.ShowAdOnLevelCompleteOrPause();
   }

@@ -19,9 +19,10 @@ public class Introduction : MonoBehaviour
     policy.SetActive(false);
     
     bg.SetActive(true);
-    // The scene loads 0.8 s after the intro clip ends; the ad call is set 0.2 s later than that.
+    // The banner comes at the clip's end, the loading panel 0.5 s later, and the scene loads 0.8 s
+    // after the clip ends.
     StartCoroutine (LoadNextScene ((float)videoPlayer.clip.length+0.8f));  
-		    StartCoroutine (ShowAd ((float)videoPlayer.clip.length+1,0.5f));
+		    StartCoroutine (ShowAd ((float)videoPlayer.clip.length,0.5f));
     }
     }
 

@@ -163,9 +163,9 @@ public class ItemSelection : MonoBehaviour {
   }
 
   public void UpdateSelectionButtons () {
-    // Turns off the down arrow once the page start passes childCount + 1 - maxItemSameTime. For
-    // example, with 10 buttons and 4 per page, page 2 starts at 8 > 7.
-    if (selectionButtonMultiplier * maxItemSameTime > gunButtonParent.childCount + 1 - maxItemSameTime) {
+    // Turns off the down arrow on the last page that holds buttons. For example, with 8 buttons and
+    // 4 per page, page 1 ends at 8 >= 8.
+    if ((selectionButtonMultiplier + 1) * maxItemSameTime >= gunButtonParent.childCount) {
       downButton.SetActive (false);
       upButton.SetActive (true);
     }

@@ -57,6 +57,7 @@ public class LevelSelection : MonoBehaviour {
 
   public void UnlockLevelButton () {
     if (!videoAdCoroutine) {
+      GameAds.ShowRewardedVideo ();
       StartCoroutine (CheckVideoAdStatus ());
     }
   }

@@ -32,7 +32,7 @@ public class Spawn : MonoBehaviour
             int iTempIndex = Random.Range(0, oSpawner.Length);
             // Existing children count toward the cap. For example, with 2 alive and a cap of 5,
             // three more spawn this batch.
-            for (int i = oParent.childCount; i < iRemainingNumbers && i < iMaxAtATime; i++)
+            for (int i = oParent.childCount; iRemainingNumbers > 0 && i < iMaxAtATime; i++)
             {
                 iTempIndex++;
                 if (iTempIndex >= oSpawner.Length)

@@ -97,10 +97,8 @@ public class Timer : MonoBehaviour
     public TimeProperties DivideSeconds(int seconds)
     {
         TimeProperties timeData = new TimeProperties();
-        // Minutes and hours are read from GameData.Level.timeSeconds, not the seconds argument;
-        // only the leftover seconds use the argument, so callers pass that same value.
-        if (GameData.Level.timeSeconds >= 60)
-            timeData.integers.minutes = GameData.Level.timeSeconds / 60;
+        if (seconds >= 60)
+            timeData.integers.minutes = seconds / 60;
 
         // Hours are filled in only above 60 minutes, and minutes are never reduced by them, so the
         // minutes text can exceed two digits.
