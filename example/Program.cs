@@ -52,7 +52,7 @@ public static class Program
             GameData.Summery.headshots = 1;
         }, 0.5f);
         Press("(the result comes)", () => { }, 3.5f);
-        Press("Main", () => Scenes.gameOver.MainButton(), 1f);
+        Press("Main", () => Scenes.gameOver.MainButton(), 2.5f);
     }
 
     static void Press(string action, Action press, float seconds)
