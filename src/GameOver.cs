@@ -112,9 +112,9 @@ public class GameOver : MonoBehaviour
 
                 int coins = PlayerPrefs.GetInt("CurrentCoins", 1000) + totalBonusInt;
                 PlayerPrefs.SetInt("CurrentCoins", coins);
-                // MaxScore is overwritten with this run's kill bonus times 5 (5 kills: 100 * 5 =
-                // 500), not compared with an earlier best, and then that value is posted.
-                PlayerPrefs.SetInt("MaxScore", killedBonusInt * 5);
+                // MaxScore keeps the best of the earlier best and this run's kill bonus times 5 (5
+                // kills: 100 * 5 = 500), and then that best is posted.
+                PlayerPrefs.SetInt("MaxScore", Mathf.Max(PlayerPrefs.GetInt("MaxScore", 0), killedBonusInt * 5));
                 LeaderboardManager leaderboardManager = new LeaderboardManager();
                 leaderboardManager.postScore(PlayerPrefs.GetInt("MaxScore", 0));
                 summeryPanel.SetActive(true);

@@ -19,7 +19,7 @@ public class MaterialHighlight : MonoBehaviour
         StartCoroutine(CheckTheEmission());
         // The emission keyword has to be on, or the emission colour set below has no visible
         // effect.
-        renderer.material.EnableKeyword("_Emission");
+        renderer.material.EnableKeyword("_EMISSION");
     }
 
     void Update()

@@ -132,6 +132,8 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
         public static float Round(float f) => (float)Math.Round(f);
+
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Random

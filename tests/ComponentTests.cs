@@ -130,7 +130,7 @@ public class ComponentTests
         highlight.highlightColor = new Color(1f, 0.5f, 0f);
         Material material = highlight.renderer.material;
         Run(1f);
-        Assert.Contains("_Emission", material.keywords);
+        Assert.Contains("_EMISSION", material.keywords);
         Assert.True(material.GetColor("_EmissionColor").r > 0.9f);
         Run(1.2f);
         Assert.True(material.GetColor("_EmissionColor").r < 0.1f);
