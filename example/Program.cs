@@ -16,7 +16,7 @@ public static class Program
 
     public static void Main()
     {
-        Scenes.Launch(0);
+        Scenes.Launch(SceneIndex.introduction);
         SceneManager.sceneLoaded += (scene, mode) => Loaded();
         Loaded();
         Press("Accept the privacy policy", () => Scenes.introduction.PolicyBtn(), 0.5f);

@@ -26,7 +26,7 @@ public static class Scenes
     public static GameOver gameOver;
 
     // A fresh engine that makes each scene's objects when the game loads it.
-    public static void Launch(int buildIndex = 0)
+    public static void Launch(int buildIndex = SceneIndex.introduction)
     {
         Engine.Reset(names);
         SceneManager.sceneLoaded += (scene, mode) => Make(scene.buildIndex);
@@ -36,7 +36,7 @@ public static class Scenes
     static void Make(int buildIndex)
     {
         made.RemoveAll(o => !o);
-        if (buildIndex == 0)
+        if (buildIndex == SceneIndex.introduction)
         {
             introduction = Script<Introduction>();
             introduction.backgroundMusic = Obj("BackgoundMusic");
@@ -48,7 +48,7 @@ public static class Scenes
             introduction.loadingPanel = Obj("LoadingPanel", null, false);
             introduction.gameURL = "https://example.com/privacy-policy";
         }
-        else if (buildIndex == 1)
+        else if (buildIndex == SceneIndex.mainMenu)
         {
             mainMenu = Script<GameMainMenu>();
             mainMenu.notificationPanel = Obj("NotificationPanel", null, false);
@@ -67,7 +67,7 @@ public static class Scenes
             mainMenu.accountURL = "https://example.com/more-games";
             mainMenu.privacyURL = "https://example.com/privacy-policy";
         }
-        else if (buildIndex == 2)
+        else if (buildIndex == SceneIndex.levelSelection)
         {
             levelSelection = Script<LevelSelection>();
             levelSelection.LevelParent = Obj("Levels").transform;
@@ -87,7 +87,7 @@ public static class Scenes
             levelSelection.imageEffect = Obj("SelectionEffect");
             levelSelection.currentCoins = Label("Coins");
         }
-        else if (buildIndex == 3)
+        else if (buildIndex == SceneIndex.ItemSelection)
         {
             ItemSelection shop = itemSelection = Script<ItemSelection>();
             shop.gunItemParent = Items("GunItems", guns, 500, 250);
@@ -111,11 +111,11 @@ public static class Scenes
             shop.upButton = Obj("UpArrow");
             shop.downButton = Obj("DownArrow");
         }
-        else if (buildIndex == 4)
+        else if (buildIndex == SceneIndex.gamePlay)
         {
             MakeGamePlay();
         }
-        else if (buildIndex == 5)
+        else if (buildIndex == SceneIndex.gameOver)
         {
             gameOver = Script<GameOver>();
             gameOver.summeryPanel = Obj("SummeryPanel", null, false);

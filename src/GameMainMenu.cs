@@ -67,7 +67,7 @@ public class GameMainMenu : MonoBehaviour
 
         // Scenes 4 and 5 play other music, so when coming back from them the menu clip is swapped
         // in and an ad is shown.
-        if(SceneIndex.previous == 5 || SceneIndex.previous == 4)
+        if(SceneIndex.previous == SceneIndex.gameOver || SceneIndex.previous == SceneIndex.gamePlay)
         {
             if (backgroundMusic)
             {
@@ -117,12 +117,12 @@ public class GameMainMenu : MonoBehaviour
 
     public void StoreButton()
     {
-        SceneIndex.Load(6);
+        SceneIndex.Load(SceneIndex.store);
     }
 
     public void PlayButton ()
     {
-        SceneIndex.Load (2);
+        SceneIndex.Load (SceneIndex.levelSelection);
     }
 
 	public void RateUsButton ()

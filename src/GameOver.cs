@@ -77,7 +77,7 @@ public class GameOver : MonoBehaviour
                 // Levels unlock only when the player came from gameplay scene 4, and only when the
                 // current level is the highest unlocked one, so replaying an older level unlocks
                 // nothing.
-                if (SceneIndex.previous == 4)
+                if (SceneIndex.previous == SceneIndex.gamePlay)
                 {
                     if (GameData.Level.mode == GameData.GameMode.Underground && PlayerPrefs.GetInt("CurrentLevel_Underground", 1) == PlayerPrefs.GetInt("UnlockedLevel_Underground", 1))
                     {
@@ -95,7 +95,7 @@ public class GameOver : MonoBehaviour
             }
 
             #region SUMMERY UPDATING
-            if (SceneIndex.previous == 4)// you are going to show Summery on Mission complete and not on other scenes
+            if (SceneIndex.previous == SceneIndex.gamePlay)// you are going to show Summery on Mission complete and not on other scenes
             {
                 // Level bonus is the current level times 200; kills are worth 20 and headshots 30
                 // each. Level 3 with 5 kills and 2 headshots: 600 + 100 + 60 = 760 coins.
@@ -138,7 +138,7 @@ public class GameOver : MonoBehaviour
 
     public void NextButton()
     {
-        SceneIndex.Load(2);
+        SceneIndex.Load(SceneIndex.levelSelection);
     }
 
     public void RestartButton()
@@ -154,7 +154,7 @@ public class GameOver : MonoBehaviour
 
     public void MainButton()
     {
-        SceneIndex.Load(1);
+        SceneIndex.Load(SceneIndex.mainMenu);
         AdsScript.RemoveTopLeftBanner();
         AdsScript.ShowUnity();
     }
@@ -167,7 +167,7 @@ public class GameOver : MonoBehaviour
     IEnumerator DelayedGameplayScene(float delay)
     {
         yield return new WaitForSeconds(delay);
-        StartCoroutine(SceneIndex.LoadAsync(4, loadingBar, percentageText, barFillingSpeed));
+        StartCoroutine(SceneIndex.LoadAsync(SceneIndex.gamePlay, loadingBar, percentageText, barFillingSpeed));
     }
 
     IEnumerator ShowAd(float delay)

@@ -274,12 +274,12 @@ public class GamePlay : MonoBehaviour {
 
   IEnumerator DelayedGameplayScene (float delay) {
     yield return new WaitForSeconds (delay);
-    StartCoroutine (SceneIndex.LoadAsync (4, loadingBar, percentageText, barFillingSpeed));
+    StartCoroutine (SceneIndex.LoadAsync (SceneIndex.gamePlay, loadingBar, percentageText, barFillingSpeed));
   }
 
   public void MainButton () {
     Time.timeScale = 1;
-    SceneIndex.Load (1);
+    SceneIndex.Load (SceneIndex.mainMenu);
     AdsScript.RemoveTopLeftBanner();
     AdsScript.ShowUnity();
   }
@@ -288,7 +288,7 @@ public class GamePlay : MonoBehaviour {
     // Gives 3 seconds of play time before the result scene; WaitForSeconds stops while timeScale
     // is 0.
     yield return new WaitForSeconds (3f);
-    SceneIndex.Load (5);
+    SceneIndex.Load (SceneIndex.gameOver);
   }
 
   IEnumerator ShowAdBeforePause (float delay) {

@@ -43,7 +43,7 @@ public class Introduction : MonoBehaviour
  IEnumerator LoadNextScene (float delay) {
 
 		yield return new WaitForSeconds (delay);
-     SceneIndex.Load (1);
+     SceneIndex.Load (SceneIndex.mainMenu);
     // Keeps the music object alive across the scene load, and GamePlay later looks it up by name.
     DontDestroyOnLoad (backgroundMusic);
 	}

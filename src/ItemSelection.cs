@@ -82,7 +82,7 @@ public class ItemSelection : MonoBehaviour {
 
   IEnumerator DelayedGameplayScene (float delay) {
     yield return new WaitForSeconds (delay);
-    StartCoroutine (SceneIndex.LoadAsync (4, loadingBar, percentageText, barFillingSpeed));
+    StartCoroutine (SceneIndex.LoadAsync (SceneIndex.gamePlay, loadingBar, percentageText, barFillingSpeed));
   }
 
   public void SelectButton () {
@@ -149,7 +149,7 @@ public class ItemSelection : MonoBehaviour {
   }
 
   public void BackButton () {
-    SceneIndex.Load (2);
+    SceneIndex.Load (SceneIndex.levelSelection);
   }
 
   public void DownArrowButton () {

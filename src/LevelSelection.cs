@@ -31,7 +31,7 @@ public class LevelSelection : MonoBehaviour {
     if (PlayerPrefs.GetInt ("AdsLock", 0) == 0) {
     }
 
-    if (SceneIndex.previous == 5) {
+    if (SceneIndex.previous == SceneIndex.gameOver) {
       StartCoroutine (ShowAdAfterGameover (1));
     }
 
@@ -48,11 +48,11 @@ public class LevelSelection : MonoBehaviour {
     // Level buttons count from 1, and the stored value is used the same way; 0 means nothing is
     // selected.
     PlayerPrefs.SetInt (levelName, levelSelectionIndex);
-    SceneIndex.Load (3);
+    SceneIndex.Load (SceneIndex.ItemSelection);
   }
 
   public void BackButton () {
-    SceneIndex.Load (1);
+    SceneIndex.Load (SceneIndex.mainMenu);
   }
 
   public void UnlockLevelButton () {
