@@ -14,7 +14,7 @@ public class Measure : MonoBehaviour
     /// </summary>
     public List<Transform> FindNearestObjects (Transform mainObject, Transform comperesionObjectsParent, int objectsToFind)
     {
-        float maxDistance = 0;
+        float minDistance = 0;
         int closestIndex = 0;
         
         List <Transform> nearestObjects = new List <Transform>();
@@ -27,16 +27,15 @@ public class Measure : MonoBehaviour
         {
             if (compairObjects.Count > 0)
             {
-                // Despite its name, maxDistance holds the smallest distance found so far.
-                maxDistance = (Vector3.Distance(compairObjects[0].position, mainObject.position));
+                minDistance = (Vector3.Distance(compairObjects[0].position, mainObject.position));
                 closestIndex = 0;
                 for (int i = 1; i < compairObjects.Count; i++)
                 {
 
                     float distance = Vector3.Distance(compairObjects[i].position, mainObject.position);
-                    if (maxDistance > distance)
+                    if (minDistance > distance)
                     {
-                        maxDistance = distance;
+                        minDistance = distance;
                         closestIndex = i;
                     }
                 }
@@ -49,14 +48,14 @@ public class Measure : MonoBehaviour
     }
 
     /// <summary>
-    /// Like FindNearestObjects, but farthest first. The result list keeps the nearestObjects name.
+    /// Like FindNearestObjects, but farthest first.
     /// </summary>
     public List<Transform> FindFarestObjects(Transform mainObject, Transform comperesionObjectsParent, int objectsToFind)
     {
         float maxDistance = 0;
-        int closestIndex = 0;
+        int farestIndex = 0;
 
-        List<Transform> nearestObjects = new List<Transform>();
+        List<Transform> farestObjects = new List<Transform>();
         List<Transform> compairObjects = new List<Transform>();
         foreach (Transform i in comperesionObjectsParent)
         {
@@ -67,7 +66,7 @@ public class Measure : MonoBehaviour
             if (compairObjects.Count > 0)
             {
                 maxDistance = Vector3.Distance(compairObjects[0].position, mainObject.position);
-                closestIndex = 0;
+                farestIndex = 0;
                 for (int i = 1; i < compairObjects.Count; i++)
                 {
 
@@ -75,14 +74,14 @@ public class Measure : MonoBehaviour
                     if (maxDistance < distance)
                     {
                         maxDistance = distance;
-                        closestIndex = i;
+                        farestIndex = i;
                     }
                 }
-                nearestObjects.Add(compairObjects[closestIndex]);
-                compairObjects.RemoveAt(closestIndex);
+                farestObjects.Add(compairObjects[farestIndex]);
+                compairObjects.RemoveAt(farestIndex);
             }
         }
-        return nearestObjects;
+        return farestObjects;
     }
 
     /// <summary>
@@ -90,19 +89,19 @@ public class Measure : MonoBehaviour
     /// </summary>
     public Transform FindNearestObject(Transform mainObject, Transform comperesionObjectsParent)
     {
-        float maxDistance = 0;
+        float minDistance = 0;
         Transform closestObject = null;
         if (comperesionObjectsParent.childCount > 0)
         {
-            maxDistance = (Vector3.Distance(comperesionObjectsParent.GetChild(0).position, mainObject.position));
+            minDistance = (Vector3.Distance(comperesionObjectsParent.GetChild(0).position, mainObject.position));
             closestObject = comperesionObjectsParent.GetChild(0);
             for (int i = 1; i < comperesionObjectsParent.childCount; i++)
             {
 
                 float distance = Vector3.Distance(comperesionObjectsParent.GetChild(i).position, mainObject.position);
-                if (maxDistance > distance)
+                if (minDistance > distance)
                 {
-                    maxDistance = distance;
+                    minDistance = distance;
                     closestObject = comperesionObjectsParent.GetChild(i);
                 }
             }
