@@ -295,7 +295,6 @@ public class GamePlay : MonoBehaviour {
     if (PlayerPrefs.GetInt ("AdsLock", 0) == 0) {
       ChangeScreen (Screens.Loading);
       if (PlayerPrefs.GetInt ("ADSUNLOCK") == 0) {
-        GameAds.AdsType[] adTypes2 = { GameAds.AdsType.adMobAd };
         GameAds.AdsType[] adTypes = { GameAds.AdsType.heyzap, GameAds.AdsType.admobRewarded, GameAds.AdsType.appLovin, GameAds.AdsType.unity };
         yield return new WaitForSeconds (delay);
         GameAds.ShowArrangedAds (adTypes);

@@ -35,18 +35,17 @@ public class SceneIndex : MonoBehaviour
     /// </summary>
     public static IEnumerator LoadAsync(int sceneIndex, Image loadingBar, Text percentageText, float fillingSpeed)
     {
-        AsyncOperation async = new AsyncOperation();
         float percentage = 0;
         loadingBar.fillAmount = 0;
         previous = SceneManager.GetActiveScene().buildIndex;
-        async = SceneManager.LoadSceneAsync(sceneIndex);
+        AsyncOperation async = SceneManager.LoadSceneAsync(sceneIndex);
         do
         {
             Debug.Log(async.progress);
             yield return new WaitForSeconds(0.01f);
             loadingBar.fillAmount = Mathf.Lerp(loadingBar.fillAmount, async.progress + 0.15f, Time.deltaTime * fillingSpeed);
             // For example, a fill of 0.456 shows 46%.
-            percentage = Mathf.Round((loadingBar.fillAmount / 1) * 100);
+            percentage = Mathf.Round(loadingBar.fillAmount * 100);
             percentageText.text = percentage + "%";
 
         } while (loadingBar.fillAmount <= 1);

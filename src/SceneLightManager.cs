@@ -20,8 +20,7 @@ public class SceneLightManager : MonoBehaviour
 
     IEnumerator CheckPlayerDistance()
     {
-        List<Transform> nearestObjects = new List<Transform>();
-        nearestObjects = measure.FindNearestObjects(player, lightsParent, findObjects);
+        List<Transform> nearestObjects = measure.FindNearestObjects(player, lightsParent, findObjects);
         foreach (Transform lightObject in lightsParent)
         {
             lightObject.gameObject.SetActive(false);

@@ -41,7 +41,7 @@ public class Spawn : MonoBehaviour
                 }
                 // Each spawn is placed within plus or minus fPositionMargin of the spawner on x
                 // and z, at its exact height.
-                GameObject tempGO = Instantiate(oObject, new Vector3(Random.Range((oSpawner[iTempIndex].position.x - fPositionMargin), (oSpawner[iTempIndex].position.x + fPositionMargin)), oSpawner[iTempIndex].position.y, Random.Range((oSpawner[iTempIndex].position.z - fPositionMargin), (oSpawner[iTempIndex].position.z + fPositionMargin))), oSpawner[iTempIndex].rotation, oParent) as GameObject;
+                GameObject tempGO = Instantiate(oObject, new Vector3(Random.Range((oSpawner[iTempIndex].position.x - fPositionMargin), (oSpawner[iTempIndex].position.x + fPositionMargin)), oSpawner[iTempIndex].position.y, Random.Range((oSpawner[iTempIndex].position.z - fPositionMargin), (oSpawner[iTempIndex].position.z + fPositionMargin))), oSpawner[iTempIndex].rotation, oParent);
                 if (!tempGO)
                 {
                     // A failed instantiate is retried by repeating the same slot.
